@@ -873,7 +873,7 @@ public class PlayerController : MonoBehaviour
 
 		// Stats, animation, eating and missions update only during play. Bars and the death check
 		// run in any state.
-		if(gm.gameState == GameState.game)
+		if(gm.gameState == GameManager.GameState.Play)
 		{
         UpdateStats();
         AnimUpdate();
@@ -885,7 +885,7 @@ public class PlayerController : MonoBehaviour
 
     public void FixedUpdate()
     {
-        if (gm.gameState == GameState.game)
+        if (gm.gameState == GameManager.GameState.Play)
         {
             UpdateMovement();
         }
