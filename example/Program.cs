@@ -36,7 +36,7 @@ public static class Program {
 	}
 
 	public static bool Do (params string[] w) {
-		if (GameObject.Find("GameManager") == null && w[0] != "game" && w[0] != "wait") return w[0] == "look";
+		if (GameObject.Find("GameManager") == null && w[0] != "game" && w[0] != "wait") return true;
 		switch (w[0]) {
 			case "joy": gm.SetJoy(new Vector2(float.Parse(w[1]), float.Parse(w[2]))); break;
 			case "wait": for (int i = 1; i < int.Parse(w[1]); i++) Scene.Frame(); break;

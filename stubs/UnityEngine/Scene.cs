@@ -21,7 +21,7 @@ namespace UnityEngine {
 		public static void Add(string name, Action build) => builds[name] = build;
 
 		internal static void Load(string name) {
-			foreach (GameObject g in objects) Gone(g);
+			foreach (GameObject g in objects) g.gone = true;
 			objects.Clear();
 			doomed.Clear();
 			contacts.Clear();
@@ -69,14 +69,14 @@ namespace UnityEngine {
 			Time.time += Time.deltaTime;
 			foreach (Object o in doomed.ToList()) {
 				if (o is GameObject g) {
-					g.transform.parent = null;
-					objects.Remove(g);
+					g.transform.Attach(null);
 				} else {
 					((Component)o).gameObject.components.Remove((Component)o);
 				}
 				Gone(o);
 			}
 			doomed.Clear();
+			objects.RemoveAll(g => g.gone);
 		}
 
 		static IEnumerable<MonoBehaviour> Live() =>
@@ -85,12 +85,7 @@ namespace UnityEngine {
 
 		static void Gone(Object o) {
 			o.gone = true;
-			if (o is GameObject g) {
-				foreach (Transform ch in g.transform.children.ToList()) {
-					objects.Remove(ch.gameObject);
-					Gone(ch.gameObject);
-				}
-			}
+			if (o is GameObject g) foreach (Transform ch in g.transform.children) Gone(ch.gameObject);
 		}
 
 		/// <summary>
