@@ -18,9 +18,8 @@ public class DayAndNight : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
-		// Exposure swings between 0.2 and 1.0 with a period of about 62.8 s; DayFrequency is not
-		// used here.
-		exposure = defaultExposure + Mathf.Cos(Time.time*0.1f)*0.4f;
+		// Exposure swings between 0.2 and 1.0, one day of DayLength seconds from bright to dark.
+		exposure = defaultExposure + Mathf.Cos(Time.time*DayFrequency)*0.4f;
  
 		RenderSettings.skybox.SetFloat("_Exposure",exposure);
  

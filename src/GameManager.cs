@@ -42,11 +42,8 @@ public class GameManager : MonoBehaviour {
 
     void Awake()
     {   
-        // Loading may pause for the tutorial, and the ChangeState("Play") call after it then
-        // resumes play.
+        // Loading pauses for the tutorial or starts play.
         LoadPlayerData();
-
-        ChangeState("Play");
     }
 
     public void SetJoy(Vector2 v){

@@ -99,7 +99,7 @@ public class PlayerController : MonoBehaviour
 
     void Start()
     {
-        int c = PlayerPrefs.GetInt("CornCurrent");
+        int c = PlayerPrefs.GetInt("CornCurrent", 1);
         buyCorn.SelectCorn(c);
         timeFall = timeFallMax;
         isFreeFall = false;
@@ -1043,8 +1043,6 @@ public class PlayerController : MonoBehaviour
 		{
 			vel = Vector3.zero;
 			player.GetComponent<Rigidbody>().useGravity = true;
-			// A stick value of exactly 0.8 matches none of these branches, so the player does not
-			// move.
 			if(gm.JoyPos.y > 0.8f)
 			{
 				animstate = 1;
@@ -1052,7 +1050,7 @@ public class PlayerController : MonoBehaviour
 				// A walk is runSpeed/1.5 scaled by stick, and reverse is a third.
 				vel += transform.forward* runSpeed*3/2 * Time.fixedDeltaTime * gm.JoyPos.y * speedFocus;	
 			}
-			else if(gm.JoyPos.y< 0.8f && gm.JoyPos.y > 0)
+			else if(gm.JoyPos.y<= 0.8f && gm.JoyPos.y > 0)
 			{
 				animstate = 2;
 				vel += transform.forward* runSpeed*Time.fixedDeltaTime * gm.JoyPos.y * speedFocus/1.5f;

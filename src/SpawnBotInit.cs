@@ -46,9 +46,8 @@ public class SpawnBotInit : MonoBehaviour {
 	public float VillageRadiusSqr;
 	
 	void Awake () {
-		// The collider radius is stored unsquared, though SpawnBot compares it with a squared
-		// distance.
-		VillageRadiusSqr = VillageCenter.gameObject.GetComponent<SphereCollider>().radius;
+		// Squared, as SpawnBot compares it with a squared distance.
+		VillageRadiusSqr = VillageCenter.gameObject.GetComponent<SphereCollider>().radius * VillageCenter.gameObject.GetComponent<SphereCollider>().radius;
 		VillageCenter.GetComponent<SphereCollider>().enabled = false;
 	}
 	
