@@ -36,12 +36,11 @@ namespace UnityEngine {
 	}
 
 	/// <summary>
-	/// There is no sound device here: playing is only recorded.
+	/// There is no sound device here: nothing is heard.
 	/// </summary>
 	public class AudioSource : Behaviour {
 		public bool mute;
-		public bool isPlaying;
-		public void Play() => isPlaying = true;
+		public void Play() { }
 	}
 
 	/// <summary>
@@ -88,7 +87,7 @@ namespace UnityEngine {
 	/// Nothing renders here: a material's values are kept and not drawn.
 	/// </summary>
 	public class Material : Object {
-		public Dictionary<string, float> floats = new Dictionary<string, float>();
+		Dictionary<string, float> floats = new Dictionary<string, float>();
 		public void SetFloat(string name, float value) => floats[name] = value;
 	}
 
