@@ -837,16 +837,6 @@ public class PlayerController : MonoBehaviour
             speedTimer = 0;
         }
 
-        if (speedTimer > 0f)
-        {
-            speedTimer -= Time.deltaTime;
-        }
-        else
-        {
-            speedTimer = 0f;
-            speedFocus = 1f;
-        }
-
         // Bars are drawn before the clamps below, so an overfilled stat can show a bar above full
         // for one frame.
         barHealth.fillAmount = (float)healthCurrent / (float)healthMax;

@@ -34,6 +34,7 @@ public class SP_upgradeMenu : MonoBehaviour {
     int UpgradeLevel_Speed;
     int UpgradeLevel_Dash;
     int UpgradeLevel_Dust;
+    int DustMaxBase;
 
 
 	// Use this for initialization
@@ -50,6 +51,7 @@ public class SP_upgradeMenu : MonoBehaviour {
     /// </summary>
     void Awake () {
         playerController = FindObjectOfType<PlayerController>();
+        DustMaxBase = playerController.dustMax;
         gameManager = FindObjectOfType<GameManager>();
         UpdateWindow();
         UpdateStatsInOtherScripts();
@@ -109,9 +111,8 @@ public class SP_upgradeMenu : MonoBehaviour {
         playerController.dmg_multiplier = (1 + (float)(PlayerPrefs.GetInt("Skill_0_lvl"))/MAXUPGRADE)
                                          * (1 + (int)PlayerPrefs.GetInt("Horn", 0));
         playerController.runSpeed_multiplier = 1 + (float)(PlayerPrefs.GetInt("Skill_1_lvl"))/MAXUPGRADE;
-        // The previous dustMax is added in, so each call raises it again by 10 plus the skill
-        // level.
-        playerController.dustMax = 10 + (int)PlayerPrefs.GetInt("Skill_3_lvl") + playerController.dustMax;
+        // dustMax is the scene's value, kept at Awake, raised by 10 plus the skill level.
+        playerController.dustMax = 10 + (int)PlayerPrefs.GetInt("Skill_3_lvl") + DustMaxBase;
 
         btnCd[] buttonsDash = FindObjectsOfType<btnCd>();
             foreach (btnCd buttonDash in buttonsDash) {

@@ -105,6 +105,8 @@ public class JobTests {
 		Assert.False(run.interactable);
 		Do("wait 148");
 		Assert.True(run.interactable);
+		// The boost lasts 5 s: it is still on after 3.2 s.
+		Assert.Equal(2f, plc.speedFocus);
 		// The skill window sets the Dash cooldown: level 5 halves it.
 		Do("skills, run, wait 70");
 		Assert.False(run.interactable);
@@ -206,6 +208,8 @@ public class JobTests {
 		Assert.Equal(1.1f, plc.dmg_multiplier, 3);
 		Assert.Equal(1.1f, plc.runSpeed_multiplier, 3);
 		Assert.Equal(0.9f, UnityEngine.Object.FindObjectOfType<btnCd>().CD_multiplier, 3);
+		// Other skills leave the dust maximum at the scene's 100 plus 10.
+		Assert.Equal(110, plc.dustMax);
 		Do("upgrade 3");
 		Assert.Equal(0, PlayerPrefs.GetInt("Skill_3_lvl"));
 		Do("buyxp, buyxp");
