@@ -185,7 +185,7 @@ public class GameManager : MonoBehaviour {
 
         // Same formula as the skill menu, with 10 written literally.
         GetComponent<PlayerController>().dmg_multiplier = (1 + (float)(PlayerPrefs.GetInt("Skill_0_lvl", 0))/10) *
-                                (1 + (int)(PlayerPrefs.GetInt("Horn", 0)));
+                                (1 + PlayerPrefs.GetInt("Horn", 0));
     }
 
     /*  SaveTutor Method ====================  */ 

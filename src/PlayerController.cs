@@ -526,7 +526,7 @@ public class PlayerController : MonoBehaviour
 
         // GameManager must sit on this same GameObject, and its data must load before the stats
         // below are filled.
-        gm = (GameManager)GetComponent(typeof(GameManager));
+        gm = GetComponent<GameManager>();
         anim = GameObject.Find("Ely2").GetComponent<Animation>();
         rbpl = player.GetComponent<Rigidbody>();
 

@@ -85,10 +85,10 @@ public class SP_upgradeMenu : MonoBehaviour {
             // Text for herd:
                  HerdMaxAmount.text = UpgradeLevel_Dust.ToString();
             // Updating bars:
-                 Bar_Damage.fillAmount = (float)UpgradeLevel_Damage / MAXUPGRADE;
-                 Bar_Speed.fillAmount = (float)UpgradeLevel_Speed / MAXUPGRADE;
-                 Bar_Dash.fillAmount = (float)UpgradeLevel_Dash / MAXUPGRADE;
-                 Bar_Herd.fillAmount = (float)UpgradeLevel_Dust / MAXUPGRADE;
+                 Bar_Damage.fillAmount = UpgradeLevel_Damage / MAXUPGRADE;
+                 Bar_Speed.fillAmount = UpgradeLevel_Speed / MAXUPGRADE;
+                 Bar_Dash.fillAmount = UpgradeLevel_Dash / MAXUPGRADE;
+                 Bar_Herd.fillAmount = UpgradeLevel_Dust / MAXUPGRADE;
             // Buttons Updating:
                  if (AvailableSP > UpgradeLevel_Damage && UpgradeLevel_Damage < MAXUPGRADE) { Button_UpgradeDamage.interactable = true; }
                  else { Button_UpgradeDamage.interactable = false; }
@@ -108,11 +108,11 @@ public class SP_upgradeMenu : MonoBehaviour {
 
     void UpdateStatsInOtherScripts () {
         // Damage scales with skill level and the Horn flag; level 5 with Horn 1 gives 1.5 * 2 = 3.
-        playerController.dmg_multiplier = (1 + (float)(PlayerPrefs.GetInt("Skill_0_lvl"))/MAXUPGRADE)
-                                         * (1 + (int)PlayerPrefs.GetInt("Horn", 0));
-        playerController.runSpeed_multiplier = 1 + (float)(PlayerPrefs.GetInt("Skill_1_lvl"))/MAXUPGRADE;
+        playerController.dmg_multiplier = (1 + PlayerPrefs.GetInt("Skill_0_lvl")/MAXUPGRADE)
+                                         * (1 + PlayerPrefs.GetInt("Horn", 0));
+        playerController.runSpeed_multiplier = 1 + PlayerPrefs.GetInt("Skill_1_lvl")/MAXUPGRADE;
         // dustMax is the scene's value, kept at Awake, raised by 10 plus the skill level.
-        playerController.dustMax = 10 + (int)PlayerPrefs.GetInt("Skill_3_lvl") + DustMaxBase;
+        playerController.dustMax = 10 + PlayerPrefs.GetInt("Skill_3_lvl") + DustMaxBase;
 
         btnCd[] buttonsDash = FindObjectsOfType<btnCd>();
             foreach (btnCd buttonDash in buttonsDash) {

@@ -68,7 +68,6 @@ namespace UnityEngine {
 		internal override bool Gone => gone || gameObject.gone;
 
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
-		public Component GetComponent(Type type) => gameObject.components.FirstOrDefault(type.IsInstanceOfType);
 		public bool CompareTag(string tag) => gameObject.CompareTag(tag);
 
 		/// <summary>
