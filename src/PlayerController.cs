@@ -99,8 +99,7 @@ public class PlayerController : MonoBehaviour
 
     void Start()
     {
-        int c = PlayerPrefs.GetInt("CornCurrent", 1);
-        buyCorn.SelectCorn(c);
+        buyCorn.SelectCorn(PlayerPrefs.GetInt("CornCurrent", 1));
         timeFall = timeFallMax;
         isFreeFall = false;
         // Having any of these four keys adds exactly one to currentHair.

@@ -47,11 +47,9 @@ public class SpawnBot : MonoBehaviour {
 		trBots = GameObject.Find("_Bots").transform;
 		pl = GameObject.Find("Player").transform;
 
-		MeshRenderer mr = GetComponent<MeshRenderer>();
 		// The marker mesh is only needed in the editor and is removed at runtime.
-		Destroy(mr);
-		MeshFilter mf = GetComponent<MeshFilter>();
-		Destroy(mf);
+		Destroy(GetComponent<MeshRenderer>());
+		Destroy(GetComponent<MeshFilter>());
 
 		// Points below y = -100 are treated as water.
 		if(transform.position.y < -100){isFish = true;}
@@ -135,8 +133,7 @@ public class SpawnBot : MonoBehaviour {
 			}
 
 			if(md > 5){
-				Vector3 pos = transform.position;
-				g = Instantiate(Resources.Load(botToSpawn.NameInResources) as GameObject, pos, Quaternion.Euler (0, Random.Range(0,359), 0)) as GameObject;
+				g = Instantiate(Resources.Load(botToSpawn.NameInResources) as GameObject, transform.position, Quaternion.Euler (0, Random.Range(0,359), 0)) as GameObject;
 				g.transform.SetParent(trBots);
 				g.name = botToSpawn.NameInResources;
 			}
