@@ -1110,7 +1110,7 @@ public class PlayerController : MonoBehaviour
 		if(!inair)
 		{
 			isJump = true;
-			jumpf = 0.8f;
+			jumpf = jumptimer;
 			SoundPlay("soundJump");
 			// Jump speed grows with the distance from the player to trJump. Moving trJump changes
 			// the jump strength.
